@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Its method is meant to be called by name from an animation event.
+/// </summary>
+public class AnimationSound : MonoBehaviour
+{
+
+    public AnimationSound()
+    {
+    }
+
+    void PlayShowSound()
+    {
+        SoundController.getInstance().showSounds.Play();
+    }
+
+}

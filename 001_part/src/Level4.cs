@@ -1,0 +1,154 @@
+using System;
+
+public class Level4 : LevelBase
+{
+	private MainGameController curMainGameController;
+	private BusStop targetBusStop;
+	public bool isAllowToPutBigObjs = true;
+	
+	/// <summary>
+	/// Level ids are zero-based, so Level4 uses id 3.
+	/// </summary>
+	public Level4() : base()
+	{
+		this.levelID = 3;
+		this.levelSceneName = "Level4";
+		this.levelOpenPrice = 3;
+	}
+	
+	public override void InitLevel(bool isReload)
+	{
+		base.InitLevel(isReload);
+		
+		curMainGameController = MainGameController.getInstance();
+		
+		GUIController.getInstance().SwitchCoinLeftIndicator(false);
+		GUIController.getInstance().SwitchTimeLeftIndicator(true);
+		
+		// Pools are filled at init and parented under ObjectsToClear in the CG_LEVEL group, so
+		// they belong to this level's lifetime.
+		ObjectsCache.getInstance().AddToCache("GameField/Human/Human1", 20, curMainGameController.ObjectsToClear.transform,
+			CacheInfo.CACHE_GROUP.CG_LEVEL);
+		ObjectsCache.getInstance().AddToCache("GameField/Human/Human2", 20, curMainGameController.ObjectsToClear.transform,
+			CacheInfo.CACHE_GROUP.CG_LEVEL);
+		
+		ObjectsCache.getInstance().AddToCache("GameField/BusStop/BusPassenger1Right", 10, curMainGameController.ObjectsToClear.transform,
+			CacheInfo.CACHE_GROUP.CG_LEVEL);
+		ObjectsCache.getInstance().AddToCache("GameField/BusStop/BusPassenger2Right", 10, curMainGameController.ObjectsToClear.transform,
+			CacheInfo.CACHE_GROUP.CG_LEVEL);
+		
+		ObjectsCache.getInstance().AddToCache("GameField/Cars/Car1", 10, curMainGameController.ObjectsToClear.transform,
+			CacheInfo.CACHE_GROUP.CG_LEVEL);
+		ObjectsCache.getInstance().AddToCache("GameField/Cars/Car2", 5, curMainGameController.ObjectsToClear.transform,
+			CacheInfo.CACHE_GROUP.CG_LEVEL);
+		ObjectsCache.getInstance().AddToCache("GameField/Cars/Car3", 5, curMainGameController.ObjectsToClear.transform,
+			CacheInfo.CACHE_GROUP.CG_LEVEL);
+		ObjectsCache.getInstance().AddToCache("GameField/Cars/Car4", 5, curMainGameController.ObjectsToClear.transform,
+			CacheInfo.CACHE_GROUP.CG_LEVEL);
+		ObjectsCache.getInstance().AddToCache("GameField/Cars/Car5", 5, curMainGameController.ObjectsToClear.transform,
+			CacheInfo.CACHE_GROUP.CG_LEVEL);
+		ObjectsCache.getInstance().AddToCache("GameField/Cars/Car6", 5, curMainGameController.ObjectsToClear.transform,
+			CacheInfo.CACHE_GROUP.CG_LEVEL);
+		ObjectsCache.getInstance().AddToCache("GameField/Cars/Car7", 5, curMainGameController.ObjectsToClear.transform,
+			CacheInfo.CACHE_GROUP.CG_LEVEL);
+		
+		// The limit is 105, or 210 in kids mode.
+		levelMaxTime = 105 * (Settings.GetInstance().isKidsMode ? 2 : 1);
+		
+		// The scene must contain an object named "BusStopDown" with a BusStop component.
+		// GameObject.Find returns null otherwise, and this line throws.
+		targetBusStop = UnityEngine.GameObject.Find("BusStopDown").GetComponent<BusStop>();
+	}
+	
+	public override void ProcessLevelRules()
+	{
+		base.ProcessLevelRules();
+	}
+	
+	public override void ObjectAdded(LevelController.LVL_OBJECT_TYPES tarLVL_OBJECT_TYPES)
+	{
+		base.ObjectAdded(tarLVL_OBJECT_TYPES);
+	}
+	
+	public override void ObjectRemoved(LevelController.LVL_OBJECT_TYPES tarLVL_OBJECT_TYPES)
+	{
+		base.ObjectRemoved(tarLVL_OBJECT_TYPES);
+	}
+	
+	/// <summary>
+	/// The level completes only when the bus is inside the target stop and stopped.
+	/// </summary>
+	public override void ProcessLevelComplete()
+	{
+		if (targetBusStop.isBusInside && GUIController.GetCurHero().isStop())
+		{
+			LevelController.getInstance().LevelComplete();
+		}
+		
+		// This check runs even after a completion on the same tick, so both outcomes can fire
+		// together.
+		if (GetRemainingTime() <= 0)
+		{
+			LevelController.getInstance().LevelFiled();
+		}
+	}
+	
+	public override void LevelFiled()
+	{
+		MainGameController.getInstance().PauseGame();
+		GUIController.getInstance().ShowLevelFailedMenuView();
+		base.LevelFiled();
+	}
+	
+	public override void LevelComplete()
+	{
+		MainGameController.getInstance().PauseGame();
+		GUIController.getInstance().ShowLevelCompleteRateMenuView();
+		base.LevelComplete();
+	}
+	
+	public override string GetLevelDescr(LevelBase.LVL_DESCRIPTION_TYPES tarLVL_DESCRIPTION_TYPES)
+	{
+		switch (tarLVL_DESCRIPTION_TYPES)
+		{
+			case LVL_DESCRIPTION_TYPES.LDT_TITLE:
+				return "Zebra-crossing";
+				break;
+			case LVL_DESCRIPTION_TYPES.LDT_MAINDESCRIPTION:
+				return "Give a way for pedestrians on\nzebra-crossing";
+				break;
+		}
+		
+		return String.Empty;
+	}
+	
+	public override bool BusCrash(int coins)
+	{
+		base.BusCrash(coins);
+		
+		// A crash costing exactly the remaining coins is allowed. With 4 coins, a cost of 4
+		// continues and a cost of 5 fails the level.
+		if (Settings.GetInstance().coinQty - coins >= 0)
+		{
+			GUIController.getInstance().PlayDecreaseCoins(coins);
+			return false;
+		}
+		else
+		{
+			// The return value is true only when the crash ended the level.
+			LevelController.getInstance().LevelFiled();
+			return true;
+		}
+	}
+
+	/// <summary>
+	/// A police stop always costs at least one coin, because a zero amount is raised to 1.
+	/// </summary>
+	public override void CopProcessing(int coins, UnityEngine.Transform tarTr)
+	{
+		if (coins == 0)
+			coins = 1;
+		
+		MainGameController.getInstance().CallCop(coins, tarTr);
+	}
+}
