@@ -78,7 +78,7 @@ public class CamelController : MonoBehaviour
 	{
 		curState = CAMEL_STATE.CS_HEADDOWN;
 		GameObjectHelper.HideObj(head_typical);
-		GameObjectHelper.ShowObj(head_down.gameObject);
+		GameObjectHelper.ShowObj(head_down.gameObject, 0);
 		head_down.Play("headDown");
 		nextHeadDown = -1;
 		// Random.Range with ints excludes the max, so this always yields 1 second.
@@ -88,7 +88,7 @@ public class CamelController : MonoBehaviour
 	private void PorcessHeadUp()
 	{
 		GameObjectHelper.HideObj(head_typical);
-		GameObjectHelper.ShowObj(head_down.gameObject);
+		GameObjectHelper.ShowObj(head_down.gameObject, 0);
 		head_down.Play("headUp");
 		nextHeadUp = -1;
 		// The state stays CS_HEADDOWN until the animation finishes, so a surprise arriving now is

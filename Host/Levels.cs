@@ -1,0 +1,5 @@
+// The host's level scenes: filled in below.
+static class Levels
+{
+	public static void Register() { }
+}
