@@ -100,9 +100,8 @@ public class LevelController : MonoBehaviour
     {
         levelID = Settings.GetInstance().getNextLevelID(levelID);
 
-        // IDs above 20 go back to the main menu; an ID of exactly 20 still indexes the list and
-        // throws.
-        if (levelID > 20)
+        // IDs past the last level go back to the main menu.
+        if (levelID >= GetLevelList().Length)
         {
             GlobalNavigationController.getInstance().LoadScene(GlobalNavigationController.NAV_TYPE.NT_MAINMENU);
             return false;

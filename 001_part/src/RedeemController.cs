@@ -127,6 +127,9 @@ public class RedeemController : MonoBehaviour {
 	}
 	
 	void OnRedeem(RedeemRespondModel respond) {
+		// The answer is broadcast to every object; only the dialog on screen takes it, or the
+		// hidden cached copy would add the prize a second time.
+		if(!enabled) return;
 		
 		curErrorContainer.SetActiveRecursively(false);
 		curFormContainer.SetActiveRecursively(false);
