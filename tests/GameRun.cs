@@ -80,6 +80,50 @@ public sealed class GameRun : IDisposable
 
 	public int Coins() { return Settings().GetProperty("coinQty").GetInt32(); }
 
+	public int PrefsInt(string key)
+	{
+		JsonElement value;
+		return JsonDocument.Parse(File.ReadAllText(prefsFile)).RootElement.GetProperty("ints").TryGetProperty(key, out value) ? value.GetInt32() : 0;
+	}
+
+	/// <summary>
+	/// A PlayerPrefs file as a returning player's: the given settings (JSON of Settings' fields)
+	/// and PlayerPrefs ints.
+	/// </summary>
+	public static string Seeded(string settings, params (string key, int value)[] ints)
+	{
+		string file = Path.Combine(Directory.CreateTempSubdirectory("game").FullName, "game.prefs.json");
+		var prefs = new
+		{
+			ints = ints.Concat(new[] { ("isFirstRun", 1) }).ToDictionary(i => i.Item1, i => i.Item2),
+			strings = new System.Collections.Generic.Dictionary<string, string> { { "settings", settings } }
+		};
+		File.WriteAllText(file, JsonSerializer.Serialize(prefs));
+		return file;
+	}
+
+	/// <summary>
+	/// A member of a component on the active object NAME, read in the running game.
+	/// </summary>
+	public object Read(string objectName, string component, string member)
+	{
+		Assembly engine = context.Assemblies.First(a => a.GetName().Name == "UnityEngine");
+		object go = engine.GetType("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { objectName });
+		Assert.NotNull(go);
+		Type type = context.Assemblies.Select(a => a.GetType(component) ?? a.GetType("UnityEngine." + component)).First(t => t != null);
+		object target = component == "Transform" ? go.GetType().GetProperty("transform").GetValue(go)
+			: go.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(go, new object[] { type });
+		const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo field = t.GetField(member, all | BindingFlags.DeclaredOnly);
+			if (field != null) return field.GetValue(target);
+			PropertyInfo property = t.GetProperty(member, all | BindingFlags.DeclaredOnly);
+			if (property != null) return property.GetValue(target);
+		}
+		throw new MissingMemberException(component, member);
+	}
+
 	public void Dispose()
 	{
 		Console.SetOut(oldOut);

@@ -175,7 +175,8 @@ namespace UnityEngine
 			}
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
 			string typeName = Path.GetFileName(path);
-			Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null);
+			Type type = System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Object).Assembly).Assemblies
+				.Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null);
 			if (File.Exists(file) && type != null && typeof(ScriptableObject).IsAssignableFrom(type))
 			{
 				JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
