@@ -62,7 +62,8 @@ static class Levels
 		}, "GameField/Things/Coin");
 		Prefab("PassengerIndicator", root =>
 		{
-			root.Clips(0.5f, "PassInd_ChangeMood", "PassInd_Angry");
+			root.Clip(Clip("PassInd_ChangeMood", 0.5f, "SetPASSENG_MOOD", 0.25f, 0));
+			root.Clips(0.5f, "PassInd_Angry");
 			root.Add<PassengerIndicator>(p =>
 			{
 				p.toPassNum = Text("toStop", root, 0, -8);
