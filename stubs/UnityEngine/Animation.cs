@@ -9,7 +9,7 @@ using System.Reflection;
 namespace UnityEngine
 {
 	// host-facing: how a clip ends
-	public enum WrapMode { Default, Once, Loop, ClampForever }
+	public enum WrapMode { Once, ClampForever }
 
 	public sealed class AnimationEvent
 	{
@@ -189,13 +189,7 @@ namespace UnityEngine
 				if (!s.enabled || !states.Contains(s)) continue;
 				float from = s.time, len = s.length, to = from + s.speed * dt;
 				bool ended = false;
-				if (s.clip.wrapMode == WrapMode.Loop && len > 0 && (to > len || to < 0))
-				{
-					Fire(s, from, to > len ? len : 0);
-					from = to > len ? 0 : len;
-					to = to > len ? to - len : to + len;
-				}
-				else if (s.speed > 0 && to >= len) { to = len; ended = true; }
+				if (s.speed > 0 && to >= len) { to = len; ended = true; }
 				else if (s.speed < 0 && to <= 0) { to = 0; ended = true; }
 				s.time = to;
 				Sample(s.clip, to);

@@ -454,23 +454,5 @@ namespace UnityEngine
 					f.SetValue(clone, CopyValue(f.GetValue(value), map));
 			return clone;
 		}
-
-		// ---------------------------------------------------------------- reset, for in-process runs
-
-		/// <summary>
-		/// Empties the scene and the loop's queues and rewinds time.
-		/// </summary>
-		public static void Reset()
-		{
-			foreach (GameObject go in sceneObjects.ToArray()) go.destroyed = true;
-			sceneObjects.Clear();
-			pendingLoads.Clear();
-			pendingDestroy.Clear();
-			invokes.Clear();
-			routines.Clear();
-			frame = 0;
-			Time.Reset();
-			Physics.Reset();
-		}
 	}
 }

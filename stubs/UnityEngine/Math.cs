@@ -63,13 +63,6 @@ namespace UnityEngine
 
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-		// host-facing: the rotation about z by the given degrees
-		public static Quaternion AroundZ(float degrees)
-		{
-			double half = degrees * Math.PI / 360;
-			return new Quaternion(0, 0, (float)Math.Sin(half), (float)Math.Cos(half));
-		}
-
 		internal float zDegrees { get { return (float)(2 * Math.Atan2(z, w) * 180 / Math.PI); } }
 	}
 
@@ -160,10 +153,8 @@ namespace UnityEngine
 
 	public sealed class Random
 	{
-		static System.Random generator = new System.Random(1);
-
-		// host-facing: restarts the sequence, so a run is repeatable
-		public static void InitState(int seed) { generator = new System.Random(seed); }
+		// a fixed seed, so a run is repeatable
+		static readonly System.Random generator = new System.Random(1);
 
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
 

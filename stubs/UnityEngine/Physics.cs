@@ -69,7 +69,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject { get; internal set; }
-		public Collider collider { get; internal set; }
 	}
 
 	public class Physics
@@ -208,15 +207,9 @@ namespace UnityEngine
 			}
 			else if (phase != "Stay")
 			{
-				Engine.SendMessage(c.a.gameObject, "OnCollision" + phase, new Collision { gameObject = c.b.gameObject, collider = c.b }, true);
-				Engine.SendMessage(c.b.gameObject, "OnCollision" + phase, new Collision { gameObject = c.a.gameObject, collider = c.a }, true);
+				Engine.SendMessage(c.a.gameObject, "OnCollision" + phase, new Collision { gameObject = c.b.gameObject }, true);
+				Engine.SendMessage(c.b.gameObject, "OnCollision" + phase, new Collision { gameObject = c.a.gameObject }, true);
 			}
-		}
-
-		internal static void Reset()
-		{
-			contacts = new Dictionary<long, Contact>();
-			ids.Clear();
 		}
 	}
 }

@@ -31,7 +31,6 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1;
 
 		internal static void Advance() { frames++; }
-		internal static void Reset() { frames = 0; timeScale = 1; }
 	}
 
 	public struct Touch
