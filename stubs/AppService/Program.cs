@@ -19,17 +19,8 @@ using Microsoft.Extensions.Configuration;
 const string DefaultUrl = "http://127.0.0.1:5080";
 
 // The data file: APPSERVICE_DATA, or the copy beside the executable.
-string dataPath = Environment.GetEnvironmentVariable("APPSERVICE_DATA");
-if (string.IsNullOrEmpty(dataPath)) {
-	dataPath = Path.Combine(AppContext.BaseDirectory, "appservice.json");
-}
-AppData data;
-try {
-	data = AppData.Load(dataPath);
-} catch (Exception ex) {
-	Console.Error.WriteLine("AppService: cannot read data file " + dataPath + ": " + ex.Message);
-	return 1;
-}
+string dataPath = Environment.GetEnvironmentVariable("APPSERVICE_DATA") ?? Path.Combine(AppContext.BaseDirectory, "appservice.json");
+AppData data = AppData.Load(dataPath);
 
 WebApplicationBuilder builder = WebApplication.CreateBuilder(args);
 string urls = builder.Configuration["urls"];
@@ -60,7 +51,7 @@ app.Use(async (HttpContext context, RequestDelegate next) => {
 
 // 1. Settings: c = md5(appid + key).
 app.MapPost("/AppSettings/index_v1.php", async (HttpRequest request) => {
-	Fields f = await Fields.Read(request);
+	IFormCollection f = await request.ReadFormAsync();
 	if (!data.Accepts(f, f["appid"] + data.key)) {
 		return Xml("<appInfo><Status>ERROR</Status></appInfo>");
 	}
@@ -78,13 +69,13 @@ app.MapPost("/AppSettings/index_v1.php", async (HttpRequest request) => {
 
 // 2. Promo code: c = md5(appid + key + code); signed answer.
 app.MapPost("/AppSettings/redeem.php", async (HttpRequest request) => {
-	Fields f = await Fields.Read(request);
+	IFormCollection f = await request.ReadFormAsync();
 	if (!data.Accepts(f, f["appid"] + data.key + f["code"])) {
 		return Signed(RedeemXml("ERROR", 0));
 	}
 	lock (gate) {
-		string code = f["code"].Trim();
-		if (!data.promoCodes.TryGetValue(code, out PromoCode promo) || promo == null || promo.used) {
+		string code = f["code"];
+		if (!data.promoCodes.TryGetValue(code, out PromoCode promo) || promo.used) {
 			return Signed(RedeemXml("PROMOCODE_ERROR", 0));
 		}
 		promo.used = true;
@@ -95,12 +86,12 @@ app.MapPost("/AppSettings/redeem.php", async (HttpRequest request) => {
 
 // 3. Prize per device: c = md5(appid + key + dID); signed answer.
 app.MapPost("/AppSettings/redeem_v1.php", async (HttpRequest request) => {
-	Fields f = await Fields.Read(request);
+	IFormCollection f = await request.ReadFormAsync();
 	if (!data.Accepts(f, f["appid"] + data.key + f["dID"])) {
 		return Signed(RedeemXml("ERROR", 0));
 	}
 	lock (gate) {
-		if (!data.devicePrizes.TryGetValue(f["dID"], out DevicePrize prize) || prize == null || prize.claimed) {
+		if (!data.devicePrizes.TryGetValue(f["dID"], out DevicePrize prize) || prize.claimed) {
 			return Signed(RedeemXml("NOPRIZE", 0));
 		}
 		prize.claimed = true;
@@ -111,13 +102,13 @@ app.MapPost("/AppSettings/redeem_v1.php", async (HttpRequest request) => {
 
 // 4. Subscription: c = md5(appid + key + name + email + deviceid); one per device.
 app.MapPost("/AppSettings/subscription.php", async (HttpRequest request) => {
-	Fields f = await Fields.Read(request);
+	IFormCollection f = await request.ReadFormAsync();
 	if (!data.Accepts(f, f["appid"] + data.key + f["name"] + f["email"] + f["deviceid"])) {
 		return Xml(StatusXml("subscription", "ERROR"));
 	}
 	lock (gate) {
 		foreach (Subscription known in data.subscriptions) {
-			if (known != null && known.device == f["deviceid"]) {
+			if (known.device == f["deviceid"]) {
 				return Xml(StatusXml("subscription", "DUPLICATE"));
 			}
 		}
@@ -129,7 +120,7 @@ app.MapPost("/AppSettings/subscription.php", async (HttpRequest request) => {
 
 // 5. Points: c = md5(appid + key + pointsQty + deviceid); the latest total per device is kept.
 app.MapPost("/AppSettings/updatepoints.php", async (HttpRequest request) => {
-	Fields f = await Fields.Read(request);
+	IFormCollection f = await request.ReadFormAsync();
 	if (!data.Accepts(f, f["appid"] + data.key + f["pointsQty"] + f["deviceid"])
 		|| !int.TryParse(f["pointsQty"], NumberStyles.Integer, CultureInfo.InvariantCulture, out int points)) {
 		return Xml(StatusXml("updatepoints", "ERROR"));
@@ -158,29 +149,6 @@ static string RedeemXml(string status, int coins) => status == "OK"
 static string Esc(string value) => SecurityElement.Escape(value ?? string.Empty);
 
 static string Num(int value) => value.ToString(CultureInfo.InvariantCulture);
-
-/// <summary>The posted form fields (query string as a fallback); a missing field reads as "".</summary>
-class Fields {
-	readonly IFormCollection form;
-	readonly IQueryCollection query;
-
-	Fields(IFormCollection form, IQueryCollection query) {
-		this.form = form;
-		this.query = query;
-	}
-
-	public static async Task<Fields> Read(HttpRequest request) {
-		IFormCollection form = request.HasFormContentType ? await request.ReadFormAsync() : null;
-		return new Fields(form, request.Query);
-	}
-
-	public string this[string name] {
-		get {
-			if (form != null && form.TryGetValue(name, out var value)) return value.ToString();
-			return query.TryGetValue(name, out var fromQuery) ? fromQuery.ToString() : string.Empty;
-		}
-	}
-}
 
 class Settings {
 	public string isChartBoost = "Y";
@@ -225,23 +193,16 @@ class AppData {
 
 	public static AppData Load(string path) {
 		AppData d = JsonSerializer.Deserialize<AppData>(File.ReadAllText(path), Options);
-		if (d == null || string.IsNullOrEmpty(d.key)) throw new InvalidDataException("no \"key\"");
-		d.settings ??= new Settings();
 		// Promo codes are matched whatever their case.
-		d.promoCodes = new Dictionary<string, PromoCode>(d.promoCodes ?? new Dictionary<string, PromoCode>(), StringComparer.OrdinalIgnoreCase);
-		d.devicePrizes ??= new Dictionary<string, DevicePrize>();
-		d.subscriptions ??= new List<Subscription>();
-		d.points ??= new Dictionary<string, int>();
+		d.promoCodes = new Dictionary<string, PromoCode>(d.promoCodes, StringComparer.OrdinalIgnoreCase);
 		return d;
 	}
 
 	public void Save(string path) {
-		string temp = path + ".tmp";
-		File.WriteAllText(temp, JsonSerializer.Serialize(this, Options) + "\n");
-		File.Move(temp, path, true);
+		File.WriteAllText(path, JsonSerializer.Serialize(this, Options) + "\n");
 	}
 
-	public bool Accepts(Fields f, string signedText) {
+	public bool Accepts(IFormCollection f, string signedText) {
 		if (!string.IsNullOrEmpty(appid) && f["appid"] != appid) return false;
 		return string.Equals(f["c"], Md5(signedText), StringComparison.OrdinalIgnoreCase);
 	}
