@@ -19,7 +19,7 @@ static class Levels
 
 	public static void Register()
 	{
-		foreach (string name in new[] { "ready", "cop", "man", "girl", "wheel" })
+		foreach (string name in new[] { "cop", "man", "girl" })
 			if (!Atlas.names.Contains(name)) Atlas.names.Add(name);
 
 		Prefab("Ready", root =>

@@ -15,7 +15,7 @@ static class Menus
 	public static void Register()
 	{
 		foreach (string name in new[] { "bus blue", "bus red", "bus green", "bus yellow", "flasher", "lamp", "speakers", "spoiler",
-			"twirl", "aerography", "bar", "buy", "selected", "select bg", "lock", "loading", "coin", "button" })
+			"twirl", "aerography", "bar", "buy", "selected", "select bg", "lock", "loading", "coin" })
 			if (!Atlas.names.Contains(name)) Atlas.names.Add(name);
 
 		GameObject buyCoins = Prefab("BuyCoins", root =>

@@ -93,7 +93,6 @@ public class HeroBase : MonoBehaviour
 	void FixedUpdate()
 	{
 		Rigidbody body = GetComponent<Rigidbody>();
-		if (body == null) return;
 		if (isStatic || isHeld || MainGameController.isPaused)
 		{
 			body.velocity = Vector3.zero;
