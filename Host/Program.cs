@@ -130,16 +130,19 @@ public class Session
 	/// </summary>
 	static Vector2? ScreenPointOf(string name)
 	{
+		return Colliders().Where(box => box.gameObject.name == name).Select(TouchPoint).FirstOrDefault(p => p != null);
+	}
+
+	/// <summary>
+	/// The screen point of a collider's centre, when a touch there reaches that collider.
+	/// </summary>
+	static Vector2? TouchPoint(BoxCollider box)
+	{
 		Camera cam = Camera.main;
 		if (cam == null) return null;
-		foreach (BoxCollider box in Colliders())
-		{
-			if (box.gameObject.name != name) continue;
-			Vector3 centre = box.transform.TransformPoint(box.center);
-			Vector3 p = cam.WorldToScreenPoint(centre);
-			RaycastHit hit;
-			if (Physics.Raycast(cam.ScreenPointToRay(p), out hit) && hit.collider == box) return new Vector2(p.x, p.y);
-		}
+		Vector3 p = cam.WorldToScreenPoint(box.transform.TransformPoint(box.center));
+		RaycastHit hit;
+		if (Physics.Raycast(cam.ScreenPointToRay(p), out hit) && hit.collider == box) return new Vector2(p.x, p.y);
 		return null;
 	}
 
@@ -168,7 +171,7 @@ public class Session
 				screen.AppendLine(go.name + " [" + sprite.elementName + "]" + (sprite.scale == new Vector2(1, 1) ? "" :
 					" " + sprite.scale.x.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) + "x" + sprite.scale.y.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture)));
 		}
-		List<string> tappable = Colliders().Select(b => b.gameObject.name).Where(n => ScreenPointOf(n) != null).Distinct().ToList();
+		List<string> tappable = Colliders().Where(b => TouchPoint(b) != null).Select(b => b.gameObject.name).Distinct().ToList();
 		screen.AppendLine("tappable: " + string.Join(" ", tappable));
 		return screen.ToString();
 	}

@@ -69,8 +69,8 @@ public class LevelTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			string screen = run.Do(Enter(1));
-			screen = run.Do("wait 2", "press btnGas", "wait 5", "release btnGas", "wait 8", "show");
+			run.Do(Enter(1));
+			string screen = run.Do("wait 2", "press btnGas", "wait 5", "release btnGas", "wait 8", "show");
 			Assert.Null(GameRun.Value(screen, "menuTitle"));
 			Assert.Equal("[0]", run.Settings().GetProperty("openedLevels").ToString());
 		}

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Xunit;
 
@@ -14,7 +13,8 @@ public class RoadTests
 
 	static float Heading(GameRun run)
 	{
-		return Convert.ToSingle(run.Read("bus", "Transform", "eulerAngles").GetType().GetField("z").GetValue(run.Read("bus", "Transform", "eulerAngles")));
+		object angles = run.Read("bus", "Transform", "eulerAngles");
+		return (float)angles.GetType().GetField("z").GetValue(angles);
 	}
 
 	[Fact]
@@ -23,8 +23,8 @@ public class RoadTests
 		using (GameRun run = new GameRun(GameRun.Seeded("{\"coinQty\":10," + Levels1To5 + "}")))
 		{
 			run.Do(LevelTests.Enter(4));
-			string screen = run.Do(SteerLeftIntoTheBorder);
-			screen = run.Do("wait 1.5", "show");
+			run.Do(SteerLeftIntoTheBorder);
+			string screen = run.Do("wait 1.5", "show");
 			Assert.Equal("[cop]", GameRun.Value(screen, "Cop(Clone)"));
 			Assert.True((bool)run.Read("bus", "Rigidbody", "isKinematic"));
 
@@ -42,8 +42,8 @@ public class RoadTests
 		using (GameRun run = new GameRun(GameRun.Seeded("{\"coinQty\":10," + Levels1To5 + "}")))
 		{
 			run.Do(LevelTests.Enter(3));
-			string screen = run.Do(SteerLeftIntoTheBorder);
-			screen = run.Do("wait 5", "show");
+			run.Do(SteerLeftIntoTheBorder);
+			string screen = run.Do("wait 5", "show");
 			Assert.Null(GameRun.Value(screen, "Cop(Clone)"));
 			Assert.Equal(10, run.Coins());
 		}

@@ -3,6 +3,7 @@
 // raycast the touch code uses.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -147,6 +148,7 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			List<Collider> colliders = Active();
+			Dictionary<Collider, Rigidbody> bodies = colliders.ToDictionary(c => c, Body);
 			HashSet<long> blocked = new HashSet<long>();
 			foreach (Rigidbody rb in Engine.Components<Rigidbody>())
 			{
@@ -157,9 +159,9 @@ namespace UnityEngine
 				bool stopped = false;
 				foreach (Collider own in colliders)
 				{
-					if (own.isTrigger || Body(own) != rb) continue;
+					if (own.isTrigger || bodies[own] != rb) continue;
 					foreach (Collider other in colliders)
-						if (!other.isTrigger && Body(other) != rb && Overlap(own, other))
+						if (!other.isTrigger && bodies[other] != rb && Overlap(own, other))
 						{
 							blocked.Add(Key(own, other));
 							stopped = true;
@@ -178,7 +180,7 @@ namespace UnityEngine
 				{
 					Collider a = colliders[i], b = colliders[j];
 					if (a.gameObject == b.gameObject) continue;
-					Rigidbody ra = Body(a), rbb = Body(b);
+					Rigidbody ra = bodies[a], rbb = bodies[b];
 					if (ra == null && rbb == null || ra == rbb) continue;
 					long key = Key(a, b);
 					if (blocked.Contains(key) || Overlap(a, b))
