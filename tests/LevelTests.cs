@@ -114,16 +114,19 @@ public class LevelTests
 	{
 		using (GameRun run = new GameRun())
 		{
+			run.Do("tap button_music", "tap button_sound");
 			run.Do(Enter(1));
 			string screen = run.Do("wait 2", "tap btnPause", "wait 1", "show");
 			Assert.Equal("Paused", GameRun.Value(screen, "menuTitle"));
+			Assert.Equal("[music off]", GameRun.Value(screen, "button_music"));
+			Assert.Equal("[sound off]", GameRun.Value(screen, "button_sound"));
 			Assert.StartsWith("Drive the bus", GameRun.Value(screen, "levelDescr"));
 			string timer = GameRun.Value(screen, "timer");
 			Assert.Equal(timer, GameRun.Value(run.Do("wait 3", "show"), "timer"));
 
 			screen = run.Do("tap button_sound", "show");
-			Assert.Equal("[sound off]", GameRun.Value(screen, "button_sound"));
-			Assert.False(run.Settings().GetProperty("isSoundOn").GetBoolean());
+			Assert.Equal("[sound on]", GameRun.Value(screen, "button_sound"));
+			Assert.True(run.Settings().GetProperty("isSoundOn").GetBoolean());
 
 			screen = run.Do("tap btnContinue", "wait 3", "show");
 			Assert.Null(GameRun.Value(screen, "menuTitle"));

@@ -93,6 +93,8 @@ public class PauseMenuController : MonoBehaviour {
 	public void ShowMenu()
 	{
 		levelDescr.text=LevelController.curLevel.GetLevelDescr(LevelBase.LVL_DESCRIPTION_TYPES.LDT_MAINDESCRIPTION);
+		UpdateMusicSprite();
+		UpdateSoundSprite();
 		
 		curAnimation.animation.Play("PauseMenuShow");
 		MainGameController.getInstance().PauseGame();
