@@ -11,6 +11,11 @@ public class RoadTests
 	/// </summary>
 	static readonly string[] SteerLeftIntoTheBorder = { "wait 2", "press btnGas", "wait 1", "press wheel", "move wheel -40 0", "release wheel", "wait 2", "release btnGas" };
 
+	/// <summary>
+	/// Past the Ready overlay, gas and the wheel turned a little left: the bus runs into the car.
+	/// </summary>
+	static readonly string[] SteerIntoTheCar = { "wait 2", "press btnGas", "wait 1.5", "press wheel", "move wheel -12 0", "release wheel", "wait 3", "release btnGas" };
+
 	static float Heading(GameRun run)
 	{
 		object angles = run.Read("bus", "Transform", "eulerAngles");
@@ -61,6 +66,32 @@ public class RoadTests
 	}
 
 	[Fact]
+	public void ACrashedCarIsFinedOnceThoughTheBusHitsItAgain()
+	{
+		using (GameRun run = new GameRun(GameRun.Seeded("{\"coinQty\":10," + Levels1To5 + "}")))
+		{
+			run.Do(LevelTests.Enter(4));
+			run.Do(SteerIntoTheCar);
+			Assert.Equal("8", GameRun.Value(run.Do("wait 5", "show"), "coins"));
+
+			run.Do("press btnBrake", "wait 1.5", "release btnBrake", "press btnGas", "wait 3", "release btnGas");
+			Assert.Equal("8", GameRun.Value(run.Do("wait 5", "show"), "coins"));
+		}
+	}
+
+	[Fact]
+	public void AnUpAndDownDragLeavesTheWheelStraight()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.Do(LevelTests.Enter(1));
+			run.Do("wait 2", "press btnGas", "wait 0.5", "press wheel", "move wheel 0 -40", "release wheel", "wait 1");
+			float heading = Heading(run);
+			Assert.True(heading < 1 || heading > 359);
+		}
+	}
+
+	[Fact]
 	public void OilMakesTheBusSkidOffItsHeading()
 	{
 		using (GameRun run = new GameRun())
@@ -107,6 +138,22 @@ public class RoadTests
 			Assert.Equal(15, run.Coins());
 			Assert.Equal("0", GameRun.Value(screen, "coinsLeft"));
 			Assert.Equal("Level complete", GameRun.Value(screen, "menuTitle"));
+		}
+	}
+
+	[Theory]
+	[InlineData(18, 30)]
+	[InlineData(19, 50)]
+	public void ACoinLevelsGoalStartsAfreshOnRetry(int level, int goal)
+	{
+		using (GameRun run = new GameRun(GameRun.Seeded("{\"coinQty\":10,\"openedLevels\":[0," + (level - 1) + "]}")))
+		{
+			run.Do(LevelTests.Enter(level));
+			run.Do(SteerIntoTheCar);
+			Assert.Equal((goal + 2).ToString(), GameRun.Value(run.Do("wait 5", "show"), "coinsLeft"));
+
+			string screen = run.Do("tap btnPause", "wait 1", "tap btnRetry", "wait 2", "show");
+			Assert.Equal(goal.ToString(), GameRun.Value(screen, "coinsLeft"));
 		}
 	}
 

@@ -235,7 +235,10 @@ public class BusStop : MonoBehaviour {
 		if (tarPlace != null)
 		{
 			tarPlace.AddPassenger(passObjs, this);
-			curPassengersQty++;
+			if (tarPlace.isBusy)
+			{
+				curPassengersQty++;
+			}
 		}
 
 	}

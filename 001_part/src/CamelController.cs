@@ -149,6 +149,7 @@ public class CamelController : MonoBehaviour
 	private void ProcessUnSurprized()
 	{
 		nextRollingEyes = -1;
+		nextState = CAMEL_STATE.CS_NONE;
 		head.Play ("unsurprised");
 		
 		Invoke("ProcessUnSurprized_Complete", head.GetAnimation ("unsurprised").length);

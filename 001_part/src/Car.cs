@@ -39,9 +39,10 @@ public class Car : MovableBase {
 	}
 	
 	/// <summary>
-	/// No repeat guard: each contact calls BusCrash(2) and plays the sound again.
+	/// Only the first contact counts, until the car is reused.
 	/// </summary>
 	public void Crash(){
+		if(isCrashed) return;
 		isCrashed = true;
 		
 		if(crashSound != null){			
@@ -88,6 +89,7 @@ public class Car : MovableBase {
 	}
 	
 	private void OnMoveStart(){
+		isCrashed = false;
 		FadeInFadeOut fadeInFadeOut = GetComponent<FadeInFadeOut>();
 		fadeInFadeOut.InitFadeInOut();
 		fadeInFadeOut.fadeIn();

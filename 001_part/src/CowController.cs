@@ -168,6 +168,7 @@ public class CowController : MonoBehaviour {
 	/// Called when the object starts moving again; restarts the fade and the cycle.
 	/// </summary>
 	private void OnMoveStart(){
+		isCrashed = false;
 		FadeInFadeOut fadeInFadeOut = GetComponent<FadeInFadeOut>();
 		fadeInFadeOut.InitFadeInOut();
 		fadeInFadeOut.fadeIn();

@@ -30,6 +30,8 @@ public class DrankController : MonoBehaviour
 		
 		// Flag set after the sound, yet the early return still blocks repeat crashes.
 		isCrashed = true;
+		// The crawl and sleep steps stop with the crash; OnMoveStart starts them again on reuse.
+		CancelInvokes();
 		GameObjectHelper.CallParentMethod(transform, "OnMovePause");
 		MainGameController.GetPlayerHero(0).BusCrash(4);
 		
@@ -119,6 +121,7 @@ public class DrankController : MonoBehaviour
 	}
 	
 	private void OnMoveStart(){
+		isCrashed = false;
 		FadeInFadeOut fadeInFadeOut = GetComponent<FadeInFadeOut>();
 		fadeInFadeOut.InitFadeInOut();
 		fadeInFadeOut.fadeIn();

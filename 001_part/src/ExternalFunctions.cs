@@ -161,7 +161,7 @@ public class ExternalFunctions : MonoBehaviour {
     public static string GetCFBundleVersion()
     {
         if (Application.isEditor == false)
-            ExternalFunctionsPlugin.GetCFBundleVersion();
+            return ExternalFunctionsPlugin.GetCFBundleVersion();
 
         return string.Empty;
     }

@@ -73,10 +73,6 @@ public class FadeInFadeOut : MonoBehaviour {
 				                new Keyframe(0.50f, sObj.outlineColor.a)
 				              ));
             	
-				//change color to transparent at start
-				sObj.topColor = new Color(sObj.topColor.r,sObj.topColor.g,sObj.topColor.b,0);
-				sObj.botColor = new Color(sObj.botColor.r,sObj.botColor.g,sObj.botColor.b,0);
-				sObj.outlineColor = new Color(sObj.outlineColor.r,sObj.outlineColor.g,sObj.outlineColor.b,0);
 			}
 			animation.AddClip(fadeIn,"fadeIn");	   
 		}
@@ -114,13 +110,20 @@ public class FadeInFadeOut : MonoBehaviour {
 		
 		
 		
-		// Sprites are made transparent only after both clips have read their alpha, so the curves
-		// keep the original values.
+		// Sprites and fonts are made transparent only after both clips have read their alpha, so the
+		// curves keep the original values.
 		if (hideOnStartup)
 		{
 			foreach(exSprite sObj in gameObject.GetComponentsInChildren<exSprite>()) 
 			{
 				sObj.color = new Color(sObj.color.r,sObj.color.g,sObj.color.b ,0);  
+			}
+			foreach(exSpriteFont sObj in gameObject.GetComponentsInChildren<exSpriteFont>()) 
+			{
+				//change color to transparent at start
+				sObj.topColor = new Color(sObj.topColor.r,sObj.topColor.g,sObj.topColor.b,0);
+				sObj.botColor = new Color(sObj.botColor.r,sObj.botColor.g,sObj.botColor.b,0);
+				sObj.outlineColor = new Color(sObj.outlineColor.r,sObj.outlineColor.g,sObj.outlineColor.b,0);
 			}
 		}
 	}

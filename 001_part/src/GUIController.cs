@@ -147,13 +147,13 @@ public class GUIController:MonoBehaviour
 	
 	int coinsToRemove;
 	/// <summary>
-	/// Calls add to the queue; a call during a running cycle starts another Invoke chain, so two
-	/// chains can drain the same counter.
+	/// Calls add to the queue; a call during a running cycle restarts its one Invoke chain.
 	/// </summary>
 	public void PlayDecreaseCoins(int qty)
 	{
 		Debug.Log("PlayDecreaseCoins; "+qty);
 		coinsToRemove+=qty;
+		CancelInvoke("ProcessCoinRemove");
 		ProcessCoinRemove();
 	}
 	

@@ -79,6 +79,7 @@ public class Human : MovableBase {
 		// D_NONE forces the next Update to choose an animation.
 		curDIRECTION = CurveHelper.DIRECTION.D_NONE;
 		curAnim.PlayDefault();
+		isCrashed = false;
 		FadeInFadeOut fadeInFadeOut = GetComponent<FadeInFadeOut>();
 		fadeInFadeOut.InitFadeInOut();
 		fadeInFadeOut.fadeIn();

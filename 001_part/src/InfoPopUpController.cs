@@ -45,6 +45,7 @@ public class InfoPopUpController : MonoBehaviour {
 	public void RemoveDialog() {
 		
 		curAnimation.animation.Play("LS_Description_Hide");
+		CancelInvoke("SelfRemove");
 		Invoke("SelfRemove", curAnimation.animation["LS_Description_Hide"].length);
 		
 	}

@@ -41,9 +41,8 @@ public class Level18 : LevelBase {
 
 		// Thirty minutes: 1800 s, or 3600 s in kids mode.
 		levelMaxTime = 30*60 * (Settings.GetInstance().isKidsMode ? 2 : 1); //time in sec
-		// levelEarnedCoin is not reset here, so on a reload of the same instance progress carries
-		// over from the earlier attempt.
 		levelNeedEarnCoin =30;
+		levelEarnedCoin = 0;
     }
 
 	public override void ProcessLevelRules() {

@@ -40,9 +40,8 @@ public class Level19 : LevelBase {
 
 		// One hour: 3600 s, or 7200 s in kids mode.
 		levelMaxTime = 60*60 * (Settings.GetInstance().isKidsMode ? 2 : 1); //time in sec
-		// levelEarnedCoin keeps its value across InitLevel calls here, since only the goal is
-		// reset.
 		levelNeedEarnCoin = 50;
+		levelEarnedCoin = 0;
     }
 
 	public override void ProcessLevelRules() {

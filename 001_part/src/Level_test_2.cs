@@ -9,8 +9,8 @@ public class Level_test_2 : LevelBase
     MainGameController curMainGameController;
     public bool isAllowToPutBigObjs = true;
     /// <summary>
-    /// These fields hide the LevelBase fields of the same name, so the base GetRemainingTime and
-    /// GetLevelCompletePoints read the base copies, not these.
+    /// These fields hide the LevelBase fields of the same name; GetRemainingTime overrides the base's
+    /// so that the timer reads these.
     /// </summary>
     float levelStartTime;
     float levelMaxTime;
@@ -54,7 +54,7 @@ public class Level_test_2 : LevelBase
         targetBusStop = GameObject.Find("BusStop_ToIn").GetComponent<BusStop>();
     }
 
-    public float GetRemainingTime()
+    public override float GetRemainingTime()
     {
         return levelMaxTime - (MainGameController.GetGameTime() - levelStartTime);
     }
@@ -71,7 +71,7 @@ public class Level_test_2 : LevelBase
             timeStr = string.Format("{0:00}:{1:00}", t.Minutes, t.Seconds);
         }
         GUIController.getInstance().SetTimerIndicator(timeStr);
-        // The base also sets the timer, from its own fields, and then runs ProcessLevelComplete.
+        // The base sets the timer again, through GetRemainingTime, and then runs ProcessLevelComplete.
         base.ProcessLevelRules();
     }
 

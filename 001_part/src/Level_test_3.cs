@@ -9,8 +9,8 @@ public class Level_test_3 : LevelBase
     MainGameController curMainGameController;
     public bool isAllowToPutBigObjs = true;
     /// <summary>
-    /// These hide the LevelBase fields of the same name; base GetRemainingTime and
-    /// GetLevelCompletePoints read the base copies instead.
+    /// These hide the LevelBase fields of the same name; GetRemainingTime overrides the base's so
+    /// that the timer reads these.
     /// </summary>
     float levelStartTime;
     float levelMaxTime;
@@ -54,7 +54,7 @@ public class Level_test_3 : LevelBase
         targetBusStop = GameObject.Find("BusStop_ToIn").GetComponent<BusStop>();
     }
 
-    public float GetRemainingTime()
+    public override float GetRemainingTime()
     {
         return levelMaxTime - (MainGameController.GetGameTime() - levelStartTime);
     }
@@ -71,7 +71,7 @@ public class Level_test_3 : LevelBase
             timeStr = string.Format("{0:00}:{1:00}", t.Minutes, t.Seconds);
         }
         GUIController.getInstance().SetTimerIndicator(timeStr);
-        // The base sets the timer again from its own fields and then calls ProcessLevelComplete.
+        // The base sets the timer again through GetRemainingTime and then calls ProcessLevelComplete.
         base.ProcessLevelRules();
     }
 

@@ -8,7 +8,8 @@ public class Level_test_4 : LevelBase
     MainGameController curMainGameController;
     public bool isAllowToPutBigObjs = true;
     /// <summary>
-    /// These hide the LevelBase fields of the same name; the base methods read their own copies.
+    /// These hide the LevelBase fields of the same name; GetRemainingTime overrides the base's so
+    /// that the timer reads these.
     /// </summary>
     float levelStartTime;
     float levelMaxTime;
@@ -53,7 +54,7 @@ public class Level_test_4 : LevelBase
         targetBusStop = GameObject.Find("BusStop_ToIn").GetComponent<BusStop>();
     }
 
-    public float GetRemainingTime()
+    public override float GetRemainingTime()
     {
         return levelMaxTime - (MainGameController.GetGameTime() - levelStartTime);
     }

@@ -29,7 +29,7 @@ public class Level_test_5 : LevelBase
         targetBusStop = GameObject.Find("BusStop_ToIn").GetComponent<BusStop>();
     }
 
-    public float GetRemainingTime()
+    public override float GetRemainingTime()
     {
         return (levelMaxTime - (MainGameController.GetGameTime() - levelStartTime));
     }

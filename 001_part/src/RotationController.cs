@@ -49,7 +49,7 @@ public class RotationController : MonoBehaviour {
 
 			// Drag is measured frame to frame, so initTap follows the finger; rightward drags turn
 			// negative.
-			xDistancePercent = Vector2.Distance(curTap, initTap);
+			xDistancePercent = Mathf.Abs(curTap.x - initTap.x);
 			if (curTap.x > initTap.x)
 			{
 				xDistancePercent *= -1;

@@ -73,6 +73,7 @@ public class SubscriptionController : MonoBehaviour
                 TouchController.getInstance().ProcessUsefulTap();
                 SoundController.getInstance().clickSounds.Play();
                 isEnableField = false;
+                CancelInvoke("ShowComplete");
                 curErrorContainer.SetActiveRecursively(false);
                 curFormContainer.SetActiveRecursively(false);
                 curProcessingContainer.SetActiveRecursively(true);
@@ -150,6 +151,7 @@ public class SubscriptionController : MonoBehaviour
     public void RemoveDialog()
     {
         isEnableField = false;
+        CancelInvoke("ShowComplete");
         curAnimation.animation.Play("LS_Description_Hide");
         Invoke("SelfRemove", curAnimation.animation["LS_Description_Hide"].length);
     }

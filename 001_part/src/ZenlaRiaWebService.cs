@@ -33,7 +33,7 @@ public class ZenlaRiaWebService
     {
         string appID = GlobalSettingObject.GetGlobalSettingObject().ZenlaRiaServiceID;
         string deviceID = SystemInfo.deviceUniqueIdentifier;
-        string sURL = "http://appservice.example/AppSettings/subscription.php";
+        string sURL = "https://appservice.example/AppSettings/subscription.php";
         string sHash = SecurityHelper.Md5Sum(appID + sID + name + email + deviceID);
 
         yield return new WaitForEndOfFrame();

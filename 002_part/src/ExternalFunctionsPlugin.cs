@@ -15,80 +15,80 @@ public class ExternalFunctionsPlugin : MonoBehaviour {
 	/// </summary>
 	public static void Android_BuyItem(string prodName) {
 		Debug.Log("Android_BuyItem(); prodName: " + prodName);
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		// The int result of the native call is discarded; a failed purchase is not reported back
-		// here.
-		jo.Call<int>("BuyItem", new object[] { prodName });
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			// The int result of the native call is discarded; a failed purchase is not reported back
+			// here.
+			jo.Call<int>("BuyItem", new object[] { prodName });
 	}
 	
 	public static string Android_GetCFBundleVersion() {
 		Debug.Log("Android_GetCFBundleVersion");
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		// The string comes straight from the native activity and is passed on unchecked.
-		return (jo.Call<string>("GetCFBundleVersion"));
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			// The string comes straight from the native activity and is passed on unchecked.
+			return (jo.Call<string>("GetCFBundleVersion"));
 	}
 	
 	public static void Android_RestorePurchase() {
 		Debug.Log("Android_RestorePurchase.");
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		jo.Call<int>("RestorePurchase");
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			jo.Call<int>("RestorePurchase");
 	}
 	
 	public static void Android_TapJoyShowMarketplace() {
 		Debug.Log("Android_TapJoyShowMarketplace.");
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		jo.Call<int>("TapJoyShowMarketplace");
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			jo.Call<int>("TapJoyShowMarketplace");
 	}
 	
 	public static void Android_ShowChartBoost() {
 		Debug.Log("Android_ShowChartBoost.");
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		jo.Call<int>("ShowChartBoost");
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			jo.Call<int>("ShowChartBoost");
 	}
 	
 	public static void Android_InitConfig(string noifierObjectName, string _kLeaderboardID, string _kChartBoostappId, string _kChartBoostappSignature, string _kFlurryID, bool _kIsEnableGameCenter, string _kMobClixAppId, string _kAdMobAppId, string _kTapJoyAppID, string _kTapJoySecretKey, string _currencyID, int _androidStorType) {
 		Debug.Log("Android_InitConfig.");
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		// Booleans cross the bridge as the strings "1" and "0", not as Java booleans, while the
-		// store type is passed as an int; the argument order must match the native InitConfig
-		// signature.
-		jo.Call<int>("InitConfig", new object[] { noifierObjectName, _kLeaderboardID, _kChartBoostappId, _kChartBoostappSignature, _kFlurryID, _kIsEnableGameCenter ? "1" : "0", _kMobClixAppId, _kAdMobAppId, _kTapJoyAppID, _kTapJoySecretKey, _currencyID, _androidStorType });
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			// Booleans cross the bridge as the strings "1" and "0", not as Java booleans, while the
+			// store type is passed as an int; the argument order must match the native InitConfig
+			// signature.
+			jo.Call<int>("InitConfig", new object[] { noifierObjectName, _kLeaderboardID, _kChartBoostappId, _kChartBoostappSignature, _kFlurryID, _kIsEnableGameCenter ? "1" : "0", _kMobClixAppId, _kAdMobAppId, _kTapJoyAppID, _kTapJoySecretKey, _currencyID, _androidStorType });
 	}
 	
 	public static void Android_TrackEvent(string eventName) {
 		Debug.Log("Android_TrackEvent.");
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		jo.Call<int>("TrackEvent", new object[] { eventName });
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			jo.Call<int>("TrackEvent", new object[] { eventName });
 	}
 	
 	public static void Android_TrackTimedEvent(string eventName, bool isEnd) {
 		Debug.Log("Android_TrackTimedEvent.");
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		// isEnd is sent as "1" to end the timed event and "0" to start it, in the same string form
-		// as InitConfig.
-		jo.Call<int>("TrackTimedEvent", new object[] { eventName, isEnd ? "1" : "0" });
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			// isEnd is sent as "1" to end the timed event and "0" to start it, in the same string form
+			// as InitConfig.
+			jo.Call<int>("TrackTimedEvent", new object[] { eventName, isEnd ? "1" : "0" });
 	}
 
 	public static void Android_ShowAds(int orientType) {
 		Debug.Log("Android_ShowAds.");
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		jo.Call<int>("ShowAds", new object[] { orientType });
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			jo.Call<int>("ShowAds", new object[] { orientType });
 	}
 
 	public static void Android_HideAds() {
 		Debug.Log("Android_HideAds.");
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		jo.Call<int>("HideAds");
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			jo.Call<int>("HideAds");
 	}
 
 	/// <summary>
@@ -231,9 +231,9 @@ public class ExternalFunctionsPlugin : MonoBehaviour {
 		}
 		else {
 			Debug.Log("TapJoyActionComplete.");
-			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-			jo.Call<int>("TapJoyActionComplete", new object[] { actionID });
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+				jo.Call<int>("TapJoyActionComplete", new object[] { actionID });
 		}
 	}
 
@@ -249,15 +249,15 @@ public class ExternalFunctionsPlugin : MonoBehaviour {
 	/// Android call anyway.
 	/// </summary>
 	public static string GetUserName() {
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		return (jo.Call<string>("GetUserName"));
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			return (jo.Call<string>("GetUserName"));
 	}
 
 	public static string GetEmail() {
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		return (jo.Call<string>("GetEmail"));
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			return (jo.Call<string>("GetEmail"));
 	}
 	
 	public static string GetCFBundleVersion() {
