@@ -6,10 +6,6 @@ using UnityEngine;
 public class AnimationSound : MonoBehaviour
 {
 
-    public AnimationSound()
-    {
-    }
-
     void PlayShowSound()
     {
         SoundController.getInstance().showSounds.Play();

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class GUI_SizeSprite : MonoBehaviour {
 
-    public GUI_SizeSprite()
-    {
-    }
-
     private void Awake()
     {
 

@@ -1,5 +1,4 @@
-using System;
-using Random = UnityEngine.Random;
+using UnityEngine;
 
 /// <summary>
 /// Free-ride level. It has no target stop, so it never completes on its own. It ends only when time
@@ -11,12 +10,12 @@ public class Level20 : LevelBase
 	private BusStop targetBusStop;
 	public bool isAllowToPutBigObjs = true;
 	
-	public Level20() : base()
+	public Level20()
 	{
 		// Level ids are zero-based, so Level20 uses id 19.
-		this.levelID = 19;
-		this.levelSceneName = "Level20";
-		this.levelOpenPrice = 25;
+		levelID = 19;
+		levelSceneName = "Level20";
+		levelOpenPrice = 25;
 	}
 	
 	public override void InitLevel(bool isReload)
@@ -101,7 +100,7 @@ public class Level20 : LevelBase
 		base.LevelComplete();
 	}
 	
-	public override string GetLevelDescr(LevelBase.LVL_DESCRIPTION_TYPES tarLVL_DESCRIPTION_TYPES)
+	public override string GetLevelDescr(LVL_DESCRIPTION_TYPES tarLVL_DESCRIPTION_TYPES)
 	{
 		switch (tarLVL_DESCRIPTION_TYPES)
 		{
@@ -113,7 +112,7 @@ public class Level20 : LevelBase
 				break;
 		}
 		
-		return String.Empty;
+		return string.Empty;
 	}
 	
 	public override bool BusCrash(int coins)

@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 public class Level3 : LevelBase
 {
@@ -9,11 +9,11 @@ public class Level3 : LevelBase
 	/// <summary>
 	/// Level ids are zero-based, so Level3 uses id 2.
 	/// </summary>
-	public Level3() : base()
+	public Level3()
 	{
-		this.levelID = 2;
-		this.levelSceneName = "Level3";
-		this.levelOpenPrice = 3;
+		levelID = 2;
+		levelSceneName = "Level3";
+		levelOpenPrice = 3;
 	}
 	
 	public override void InitLevel(bool isReload)
@@ -57,7 +57,7 @@ public class Level3 : LevelBase
 		
 		// The scene must contain an object named "BusStop_ToIn" with a BusStop component.
 		// GameObject.Find returns null otherwise, and this line then throws.
-		targetBusStop = UnityEngine.GameObject.Find("BusStop_ToIn").GetComponent<BusStop>();
+		targetBusStop = GameObject.Find("BusStop_ToIn").GetComponent<BusStop>();
 	}
 	
 	public override void ProcessLevelRules()
@@ -109,7 +109,7 @@ public class Level3 : LevelBase
 		base.LevelComplete();
 	}
 	
-	public override string GetLevelDescr(LevelBase.LVL_DESCRIPTION_TYPES tarLVL_DESCRIPTION_TYPES)
+	public override string GetLevelDescr(LVL_DESCRIPTION_TYPES tarLVL_DESCRIPTION_TYPES)
 	{
 		switch (tarLVL_DESCRIPTION_TYPES)
 		{
@@ -121,7 +121,7 @@ public class Level3 : LevelBase
 				break;
 		}
 		
-		return String.Empty;
+		return string.Empty;
 	}
 	
 	/// <summary>
@@ -137,7 +137,7 @@ public class Level3 : LevelBase
 	/// <summary>
 	/// Police stops have no effect in this level.
 	/// </summary>
-	public override void CopProcessing(int coins, UnityEngine.Transform tarTr)
+	public override void CopProcessing(int coins, Transform tarTr)
 	{
 	}
 }

@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 public class Level4 : LevelBase
 {
@@ -9,11 +9,11 @@ public class Level4 : LevelBase
 	/// <summary>
 	/// Level ids are zero-based, so Level4 uses id 3.
 	/// </summary>
-	public Level4() : base()
+	public Level4()
 	{
-		this.levelID = 3;
-		this.levelSceneName = "Level4";
-		this.levelOpenPrice = 3;
+		levelID = 3;
+		levelSceneName = "Level4";
+		levelOpenPrice = 3;
 	}
 	
 	public override void InitLevel(bool isReload)
@@ -57,7 +57,7 @@ public class Level4 : LevelBase
 		
 		// The scene must contain an object named "BusStopDown" with a BusStop component.
 		// GameObject.Find returns null otherwise, and this line throws.
-		targetBusStop = UnityEngine.GameObject.Find("BusStopDown").GetComponent<BusStop>();
+		targetBusStop = GameObject.Find("BusStopDown").GetComponent<BusStop>();
 	}
 	
 	public override void ProcessLevelRules()
@@ -107,7 +107,7 @@ public class Level4 : LevelBase
 		base.LevelComplete();
 	}
 	
-	public override string GetLevelDescr(LevelBase.LVL_DESCRIPTION_TYPES tarLVL_DESCRIPTION_TYPES)
+	public override string GetLevelDescr(LVL_DESCRIPTION_TYPES tarLVL_DESCRIPTION_TYPES)
 	{
 		switch (tarLVL_DESCRIPTION_TYPES)
 		{
@@ -119,7 +119,7 @@ public class Level4 : LevelBase
 				break;
 		}
 		
-		return String.Empty;
+		return string.Empty;
 	}
 	
 	public override bool BusCrash(int coins)
@@ -144,7 +144,7 @@ public class Level4 : LevelBase
 	/// <summary>
 	/// A police stop always costs at least one coin, because a zero amount is raised to 1.
 	/// </summary>
-	public override void CopProcessing(int coins, UnityEngine.Transform tarTr)
+	public override void CopProcessing(int coins, Transform tarTr)
 	{
 		if (coins == 0)
 			coins = 1;

@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 public class Level5 : LevelBase
 {
@@ -9,11 +9,11 @@ public class Level5 : LevelBase
 	/// <summary>
 	/// Level ids are zero-based, so Level5 uses id 4.
 	/// </summary>
-	public Level5() : base()
+	public Level5()
 	{
-		this.levelID = 4;
-		this.levelSceneName = "Level5";
-		this.levelOpenPrice = 3;
+		levelID = 4;
+		levelSceneName = "Level5";
+		levelOpenPrice = 3;
 	}
 	
 	public override void InitLevel(bool isReload)
@@ -61,7 +61,7 @@ public class Level5 : LevelBase
 		
 		// The scene must contain "BusStopDown" with a BusStop component. GameObject.Find returns
 		// null otherwise, and this line throws.
-		targetBusStop = UnityEngine.GameObject.Find("BusStopDown").GetComponent<BusStop>();
+		targetBusStop = GameObject.Find("BusStopDown").GetComponent<BusStop>();
 	}
 	
 	public override void ProcessLevelRules()
@@ -111,7 +111,7 @@ public class Level5 : LevelBase
 		base.LevelComplete();
 	}
 	
-	public override string GetLevelDescr(LevelBase.LVL_DESCRIPTION_TYPES tarLVL_DESCRIPTION_TYPES)
+	public override string GetLevelDescr(LVL_DESCRIPTION_TYPES tarLVL_DESCRIPTION_TYPES)
 	{
 		switch (tarLVL_DESCRIPTION_TYPES)
 		{
@@ -123,7 +123,7 @@ public class Level5 : LevelBase
 				break;
 		}
 		
-		return String.Empty;
+		return string.Empty;
 	}
 	
 	public override bool BusCrash(int coins)
@@ -148,7 +148,7 @@ public class Level5 : LevelBase
 	/// <summary>
 	/// A police stop always costs at least one coin, because a zero amount is raised to 1.
 	/// </summary>
-	public override void CopProcessing(int coins, UnityEngine.Transform tarTr)
+	public override void CopProcessing(int coins, Transform tarTr)
 	{
 		if (coins == 0)
 			coins = 1;

@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 public class Level6 : LevelBase
 {
@@ -9,11 +9,11 @@ public class Level6 : LevelBase
 	/// <summary>
 	/// Level ids are zero-based, so Level6 uses id 5.
 	/// </summary>
-	public Level6() : base()
+	public Level6()
 	{
-		this.levelID = 5;
-		this.levelSceneName = "Level6";
-		this.levelOpenPrice = 5;
+		levelID = 5;
+		levelSceneName = "Level6";
+		levelOpenPrice = 5;
 	}
 	
 	public override void InitLevel(bool isReload)
@@ -56,7 +56,7 @@ public class Level6 : LevelBase
 		
 		// The scene must contain "BusStopDown" with a BusStop component. GameObject.Find returns
 		// null otherwise, and this line throws.
-		targetBusStop = UnityEngine.GameObject.Find("BusStopDown").GetComponent<BusStop>();
+		targetBusStop = GameObject.Find("BusStopDown").GetComponent<BusStop>();
 	}
 	
 	public override void ProcessLevelRules()
@@ -105,7 +105,7 @@ public class Level6 : LevelBase
 		base.LevelComplete();
 	}
 	
-	public override string GetLevelDescr(LevelBase.LVL_DESCRIPTION_TYPES tarLVL_DESCRIPTION_TYPES)
+	public override string GetLevelDescr(LVL_DESCRIPTION_TYPES tarLVL_DESCRIPTION_TYPES)
 	{
 		switch (tarLVL_DESCRIPTION_TYPES)
 		{
@@ -117,7 +117,7 @@ public class Level6 : LevelBase
 				break;
 		}
 		
-		return String.Empty;
+		return string.Empty;
 	}
 	
 	public override bool BusCrash(int coins)
@@ -142,7 +142,7 @@ public class Level6 : LevelBase
 	/// <summary>
 	/// A police stop always costs at least one coin, because a zero amount is raised to 1.
 	/// </summary>
-	public override void CopProcessing(int coins, UnityEngine.Transform tarTr)
+	public override void CopProcessing(int coins, Transform tarTr)
 	{
 		if (coins == 0)
 			coins = 1;

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class Level7 : LevelBase
@@ -10,11 +9,11 @@ public class Level7 : LevelBase
 	/// <summary>
 	/// Level ids are zero-based, so Level7 uses id 6.
 	/// </summary>
-	public Level7() : base()
+	public Level7()
 	{
-		this.levelID = 6;
-		this.levelSceneName = "Level7";
-		this.levelOpenPrice = 5;
+		levelID = 6;
+		levelSceneName = "Level7";
+		levelOpenPrice = 5;
 	}
 	
 	public override void InitLevel(bool isReload)
@@ -63,7 +62,7 @@ public class Level7 : LevelBase
 		Debug.Log("level 7");
 		// The scene must contain "BusStopDown" with a BusStop component. GameObject.Find returns
 		// null otherwise, and this line throws.
-		targetBusStop = UnityEngine.GameObject.Find("BusStopDown").GetComponent<BusStop>();
+		targetBusStop = GameObject.Find("BusStopDown").GetComponent<BusStop>();
 	}
 	
 	public override void ProcessLevelRules()
@@ -115,7 +114,7 @@ public class Level7 : LevelBase
 		base.LevelComplete();
 	}
 	
-	public override string GetLevelDescr(LevelBase.LVL_DESCRIPTION_TYPES tarLVL_DESCRIPTION_TYPES)
+	public override string GetLevelDescr(LVL_DESCRIPTION_TYPES tarLVL_DESCRIPTION_TYPES)
 	{
 		switch (tarLVL_DESCRIPTION_TYPES)
 		{
@@ -127,7 +126,7 @@ public class Level7 : LevelBase
 				break;
 		}
 		
-		return String.Empty;
+		return string.Empty;
 	}
 	
 	public override bool BusCrash(int coins)
@@ -152,7 +151,7 @@ public class Level7 : LevelBase
 	/// <summary>
 	/// A police stop always costs at least one coin, because a zero amount is raised to 1.
 	/// </summary>
-	public override void CopProcessing(int coins, UnityEngine.Transform tarTr)
+	public override void CopProcessing(int coins, Transform tarTr)
 	{
 		if (coins == 0)
 			coins = 1;

@@ -11,7 +11,6 @@ public class Level8 : LevelBase
     BusStop targetBusStop;
 
     public Level8()
-        : base()
     {
         levelID = 7;
         levelSceneName = "Level8";

@@ -11,7 +11,6 @@ public class Level9 : LevelBase
     BusStop targetBusStop;
 
     public Level9()
-        : base()
     {
         levelID = 8;
         levelSceneName = "Level9";

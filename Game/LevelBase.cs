@@ -32,7 +32,6 @@ public class LevelBase{
 
     public bool isLevelComplete;
 
-    public LevelBase(){}
     /// <summary>
     /// Overrides must call this, or levelStartTime stays at zero and the countdown runs from game
     /// start.

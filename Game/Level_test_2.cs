@@ -17,7 +17,6 @@ public class Level_test_2 : LevelBase
     BusStop targetBusStop;
 
     public Level_test_2()
-        : base()
     {
         levelID = 1;
         levelSceneName = "Level_test_2";

@@ -17,7 +17,6 @@ public class Level_test_3 : LevelBase
     BusStop targetBusStop;
 
     public Level_test_3()
-        : base()
     {
         levelID = 2;
         levelSceneName = "Level_test_3";

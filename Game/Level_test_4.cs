@@ -16,7 +16,6 @@ public class Level_test_4 : LevelBase
     BusStop targetBusStop;
 
     public Level_test_4()
-        : base()
     {
         levelID = 3;
         levelSceneName = "Level_test_4";

@@ -65,7 +65,7 @@ public class MapZoomController : MonoBehaviour
 		{
 			// The clip is rebuilt each time from the current position and size, so an old clip is
 			// removed first.
-			gameObject.animation.RemoveClip("move");;
+			gameObject.animation.RemoveClip("move");
 		}
 		float timeToHideGUI=0;
 		GUIItems=gameObject.GetComponentsInChildren<Animation>();

@@ -19,11 +19,6 @@ public class ObjectApperRule
     private List<RuleChange> ruleChanges = new List<RuleChange>();
     public float objectCreatedMilage = -1;
 
-    public ObjectApperRule()
-    {
-
-    }
-
     public void Init()
     {
        delayMilage.getNextValue();

@@ -25,10 +25,6 @@ public class PassengerInfo {
 	};
 	public PASSENG_MOOD curPASSENG_MOOD;
 
-	public PassengerInfo()
-	{
-	}
-
 	/// <summary>
 	/// Moves one step toward angry; angry stays angry.
 	/// </summary>
