@@ -32,8 +32,7 @@ public class CurveHelper : MonoBehaviour {
 		float lastTime = 0;
 		if (curves[0].keys.Length > 0) 
 		{
-		Keyframe tmpKey = curves[0].keys[curves[0].keys.Length-1];
-			lastTime = tmpKey.time;
+			lastTime = curves[0].keys[curves[0].keys.Length-1].time;
 		}
 		
 		AddKey(curves[0], lastTime + clipLength, tarPoint.x,tangentCorrection.x);

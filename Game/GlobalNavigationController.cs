@@ -300,7 +300,7 @@ public class GlobalNavigationController : MonoBehaviour {
                 {
 					case "1":
 						
-						Settings.GetInstance().AddCoin(System.Convert.ToInt32(respond.qty));
+						Settings.GetInstance().AddCoin(respond.qty);
 						GameObjectHelper.SendGlobalNotification("OnUpdateCoins", null);
 
 						infoPopUpMsg = "Congratulations. You WIN " + respond.qty.ToString() + " coins.\nIt added to your game account.";

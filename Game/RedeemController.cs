@@ -67,7 +67,7 @@ public class RedeemController : MonoBehaviour {
 		
 		if(isEnableField == true) {
 		
-			float scaleFactor = (float)Screen.height / (float)800;
+			float scaleFactor = (float)Screen.height / 800;
 		
 			GUIStyle iconStyle = new GUIStyle();
 			iconStyle.font =  (scaleFactor < 0.6f) ? curGuiFont_Small : curGuiFont;
@@ -155,7 +155,7 @@ public class RedeemController : MonoBehaviour {
                 {
 					case "1":
 						
-						Settings.GetInstance().AddCoin(System.Convert.ToInt32(respond.qty));
+						Settings.GetInstance().AddCoin(respond.qty);
 						GameObjectHelper.SendGlobalNotification("OnUpdateCoins", null);
 
 						thanksMessage.text = "Thanks for using the code, " + respond.qty.ToString() + " coins \nhave been added to your game account.";

@@ -14,7 +14,7 @@ public class RotationController : MonoBehaviour {
 
 	private float curAngleReturnVelocity = 0.0f;
 
-	UnityEngine.Vector2 initTap = Vector2.zero;
+	Vector2 initTap = Vector2.zero;
 
 	// Use this for initialization
 	void Start () {
@@ -36,7 +36,7 @@ public class RotationController : MonoBehaviour {
 			targetAngle -= Input.GetAxis("Horizontal") * 3;
 		}
 			
-		UnityEngine.Vector2 curTap = TouchController.getFreeFromButtonTouchPositionInRange(new Rect(0,0,Screen.width/2, Screen.height/2));
+		Vector2 curTap = TouchController.getFreeFromButtonTouchPositionInRange(new Rect(0,0,Screen.width/2, Screen.height/2));
 		float xDistancePercent = 0;
 		float angleMu = 150;
 

@@ -90,7 +90,7 @@ public class TuningThingsController : MonoBehaviour
                     {
                         isNeedToStop = true;
                         // The drag offset is measured from the clip time at touch-down.
-                        startAnimTime = newAnimTime = startAnimTime = animation["tuningThingsAnim"].time;
+                        startAnimTime = newAnimTime = animation["tuningThingsAnim"].time;
                         Debug.Log("startAnimTime: " + startAnimTime);
                         velocity = 0;
 

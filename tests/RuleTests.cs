@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on, called directly where no scene is needed.
+/// The game's rules, called directly where no scene is needed.
 /// </summary>
 public class RuleTests
 {
