@@ -138,26 +138,26 @@ public class BusHolderController : MonoBehaviour {
 	
 	public void SetBusType()
 	{
-		GameObject curProgress = null;
+		GameObject curBusPrefab = null;
 		foreach(GameObject bus in busPrefab)
 		{
 			if(bus.GetComponent<HeroBus>().curBUS_TYPE == curBUS_TYPE)
 			{
-				curProgress = bus;
+				curBusPrefab = bus;
 				break;
 			}
 		}
-		if(curProgress != null)
+		if(curBusPrefab != null)
 		{
-			// cache cur progress
+			// cache cur bus
 			if(curHeroBus != null)
 			{
 				ObjectsCache.DeactivateObject(curHeroBus);
 			}
 			
 			
-			// create new progress
-			GameObject holder = ObjectsCache.getInstance().GetObject(curProgress.name);
+			// create new bus
+			GameObject holder = ObjectsCache.getInstance().GetObject(curBusPrefab.name);
 			ObjectsCache.ActivateObject(holder, Vector3.zero);
 			holder.transform.localPosition = Vector3.zero;
 			curHeroBus = holder;

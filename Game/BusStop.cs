@@ -253,11 +253,11 @@ public class BusStop : MonoBehaviour {
 		// The zoom clip moves the "stopNo" child to the stop's origin and scales it from 1 to
 		// zoomTo percent.
 		Transform objTr = transform.FindChild("stopNo");
-		AnimationCurve curveToScreenPosi = new AnimationCurve(new Keyframe(0.0f, objTr.localPosition.x), 
+		AnimationCurve curveToScreenPosx = new AnimationCurve(new Keyframe(0.0f, objTr.localPosition.x), 
 		                                              new Keyframe(1.0f, 0));
-		AnimationCurve curveToScreenPosj = new AnimationCurve(new Keyframe(0.0f, objTr.localPosition.y), 
+		AnimationCurve curveToScreenPosy = new AnimationCurve(new Keyframe(0.0f, objTr.localPosition.y), 
 		                                              new Keyframe(1.0f, 0));
-		AnimationCurve curveToScreenPoskk = new AnimationCurve(new Keyframe(0.0f, objTr.localPosition.z), 
+		AnimationCurve curveToScreenPosz = new AnimationCurve(new Keyframe(0.0f, objTr.localPosition.z), 
 		                                             new Keyframe(1.0f, objTr.localPosition.z));
 		
 		// scale
@@ -269,9 +269,9 @@ public class BusStop : MonoBehaviour {
 		                                                new Keyframe(1.0f, 1.0f));
 		
 		AnimationClip aClip = new AnimationClip();
-		aClip.SetCurve("stopNo", typeof(Transform), "localPosition.x", curveToScreenPosi);
-		aClip.SetCurve("stopNo", typeof(Transform), "localPosition.y", curveToScreenPosj);
-		aClip.SetCurve("stopNo", typeof(Transform), "localPosition.z", curveToScreenPoskk);
+		aClip.SetCurve("stopNo", typeof(Transform), "localPosition.x", curveToScreenPosx);
+		aClip.SetCurve("stopNo", typeof(Transform), "localPosition.y", curveToScreenPosy);
+		aClip.SetCurve("stopNo", typeof(Transform), "localPosition.z", curveToScreenPosz);
 		aClip.SetCurve("stopNo", typeof(Transform), "localScale.x", curveToScreenScalex);
 		aClip.SetCurve("stopNo", typeof(Transform), "localScale.y", curveToScreenScaley);
 		aClip.SetCurve("stopNo", typeof(Transform), "localScale.z", curveToScreenScalez);

@@ -118,12 +118,9 @@ public class ButtonsActionsSprite : MonoBehaviour
         isButtonPressed = false;
     }
 
-    /// <summary>
-    /// Despite its name, touchPos is a touch index into TouchController's cached hit names.
-    /// </summary>
-    public static bool hitTestWithAllButtons(int touchPos)
+    public static bool hitTestWithAllButtons(int touchIndex)
     {
-        string curHitTestName = TouchController.getInstance().getLastHitTestGameObject(touchPos);
+        string curHitTestName = TouchController.getInstance().getLastHitTestGameObject(touchIndex);
 
         if (curHitTestName != string.Empty)
             foreach (ButtonsActionsSprite curButton in buttonsList)

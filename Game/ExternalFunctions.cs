@@ -194,15 +194,15 @@ public class ExternalFunctions : MonoBehaviour {
         {
             PlayerPrefs.SetInt(prodID, 1);
         }
-        UnityEngine.Object[] S = GameObject.FindObjectsOfType(typeof(GameObject));
+        UnityEngine.Object[] allObjects = GameObject.FindObjectsOfType(typeof(GameObject));
         
-        foreach (GameObject curGameObject in S)
+        foreach (GameObject curGameObject in allObjects)
         {
             if (curGameObject != null)
                 curGameObject.SendMessage("OnPurchasedNotifiction", prodID, SendMessageOptions.DontRequireReceiver);
         }
 
-        foreach (GameObject curGameObject in S)
+        foreach (GameObject curGameObject in allObjects)
         {
             if (curGameObject != null)
                 curGameObject.SendMessage("OnPurchasedNotifictionSecond", prodID, SendMessageOptions.DontRequireReceiver);
@@ -213,9 +213,9 @@ public class ExternalFunctions : MonoBehaviour {
     public void TapJoyPointNotification(string pointQty)
     {
         Debug.Log("TapJoyPointNotification(); pointQty: " + pointQty);
-        UnityEngine.Object[] S = GameObject.FindObjectsOfType(typeof(GameObject));
+        UnityEngine.Object[] allObjects = GameObject.FindObjectsOfType(typeof(GameObject));
 
-        foreach (GameObject curGameObject in S)
+        foreach (GameObject curGameObject in allObjects)
         {
             if (curGameObject != null)
                 curGameObject.SendMessage("OnUpdatePointNotifiction", pointQty, SendMessageOptions.DontRequireReceiver);

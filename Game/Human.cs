@@ -41,28 +41,28 @@ public class Human : MovableBase {
 	// Update is called once per frame
 	public override void Update () {
 		// Adds 90 degrees so the z rotation maps onto the helper's directions.
-		CurveHelper.DIRECTION curAngle = CurveHelper.getDirection(transform.eulerAngles.z + 90);
+		CurveHelper.DIRECTION tarDIRECTION = CurveHelper.getDirection(transform.eulerAngles.z + 90);
 		// Changes the animation only when the direction changes, so it is not restarted each
 		// frame.
-		if(curAngle != curDIRECTION){
-			if(curAngle == CurveHelper.DIRECTION.D_RIGHT){
+		if(tarDIRECTION != curDIRECTION){
+			if(tarDIRECTION == CurveHelper.DIRECTION.D_RIGHT){
 				// Right uses the same flipped up animation as up.
 				curSprite.scale = new Vector2(curSprite.scale.x, -Mathf.Abs (curSprite.scale.y));
 				curAnim.Play("MoveUp");
 			}
-			if(curAngle == CurveHelper.DIRECTION.D_LEFT){
+			if(tarDIRECTION == CurveHelper.DIRECTION.D_LEFT){
 				curSprite.scale = new Vector2(curSprite.scale.x, Mathf.Abs (curSprite.scale.y));
 				curAnim.Play("MoveDown");
 			}
-			if(curAngle == CurveHelper.DIRECTION.D_UP){
+			if(tarDIRECTION == CurveHelper.DIRECTION.D_UP){
 				curSprite.scale = new Vector2(curSprite.scale.x, -Mathf.Abs (curSprite.scale.y));
 				curAnim.Play("MoveUp");
 			}
-			if(curAngle == CurveHelper.DIRECTION.D_DOWN){
+			if(tarDIRECTION == CurveHelper.DIRECTION.D_DOWN){
 				curSprite.scale = new Vector2(curSprite.scale.x, Mathf.Abs (curSprite.scale.y));
 				curAnim.Play("MoveDown");
 			}
-			curDIRECTION = curAngle;
+			curDIRECTION = tarDIRECTION;
 		}
 		base.Update();
 	}

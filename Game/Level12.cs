@@ -2,14 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// Parking level: the bus must stop inside the scene's "ParkingPlace" within 70 seconds (140 in
-/// kids mode); the field is named for a bus stop but holds a ParkingPlace.
+/// kids mode).
 /// </summary>
 public class Level12 : LevelBase
 {
 	
 	MainGameController curMainGameController;
 	
-	ParkingPlace targetBusStop;
+	ParkingPlace targetParkingPlace;
 	
 	public bool isAllowToPutBigObjs = true;
 	
@@ -52,7 +52,7 @@ public class Level12 : LevelBase
 		
 		// Requires an object named "ParkingPlace" carrying a ParkingPlace component in the scene;
 		// Find returns null otherwise and GetComponent then throws.
-		targetBusStop = GameObject.Find ("ParkingPlace").GetComponent<ParkingPlace> ();
+		targetParkingPlace = GameObject.Find ("ParkingPlace").GetComponent<ParkingPlace> ();
 	}
 	
 	public override void ProcessLevelRules()
@@ -74,7 +74,7 @@ public class Level12 : LevelBase
 	{
 		
 		// Being inside the parking place is not enough; the hero must also be stopped.
-		if( targetBusStop.isBusInside && GUIController.GetCurHero().isStop()) LevelController.getInstance().LevelComplete();
+		if( targetParkingPlace.isBusInside && GUIController.GetCurHero().isStop()) LevelController.getInstance().LevelComplete();
 		
 		// Runs after the completion check, so both outcomes can fire on the same call at zero
 		// time.

@@ -9,7 +9,7 @@ public class Level13 : LevelBase
 	
 	MainGameController curMainGameController;
 	
-	ParkingPlace targetBusStop;
+	ParkingPlace targetParkingPlace;
 	
 	public bool isAllowToPutBigObjs = true;
 	
@@ -52,7 +52,7 @@ public class Level13 : LevelBase
 		
 		// The scene must contain an object named "ParkingPlace" with a ParkingPlace component, or
 		// the lookup fails when the level starts.
-		targetBusStop = GameObject.Find ("ParkingPlace").GetComponent<ParkingPlace> ();
+		targetParkingPlace = GameObject.Find ("ParkingPlace").GetComponent<ParkingPlace> ();
 	}
 	
 	public override void ProcessLevelRules()
@@ -74,7 +74,7 @@ public class Level13 : LevelBase
 	{
 		
 		// Win requires the bus both inside the parking place and stopped.
-		if( targetBusStop.isBusInside && GUIController.GetCurHero().isStop()) LevelController.getInstance().LevelComplete();
+		if( targetParkingPlace.isBusInside && GUIController.GetCurHero().isStop()) LevelController.getInstance().LevelComplete();
 		
 		// Checked after completion on the same call, so a finish exactly at zero can report both
 		// outcomes.

@@ -9,7 +9,7 @@ public class Level14 : LevelBase
 	
 	MainGameController curMainGameController;
 	
-	ParkingPlace targetBusStop;
+	ParkingPlace targetParkingPlace;
 	
 	public bool isAllowToPutBigObjs = true;
 	
@@ -52,7 +52,7 @@ public class Level14 : LevelBase
 
 		// The scene must contain an object named "ParkingPlace" with a ParkingPlace component, or
 		// the lookup fails when the level starts.
-		targetBusStop = GameObject.Find ("ParkingPlace").GetComponent<ParkingPlace> ();
+		targetParkingPlace = GameObject.Find ("ParkingPlace").GetComponent<ParkingPlace> ();
 	}
 	
 	public override void ProcessLevelRules()
@@ -75,7 +75,7 @@ public class Level14 : LevelBase
 		
 		// Win requires the bus both inside the parking place and stopped; passing through does not
 		// count.
-		if( targetBusStop.isBusInside && GUIController.GetCurHero().isStop()) LevelController.getInstance().LevelComplete();
+		if( targetParkingPlace.isBusInside && GUIController.GetCurHero().isStop()) LevelController.getInstance().LevelComplete();
 		
 		// Runs after the completion check, so both outcomes can fire on the same call when time
 		// hits zero.

@@ -8,7 +8,7 @@ public class Level15 : LevelBase {
 
 	//Class variables
 	MainGameController curMainGameController;
-	ParkingPlace targetBusStop;
+	ParkingPlace targetParkingPlace;
 	public bool isAllowToPutBigObjs = true;
 
     public Level15()
@@ -43,7 +43,7 @@ public class Level15 : LevelBase {
 
 		// The scene must hold an object named "ParkingPlace" with a ParkingPlace component, or
 		// this lookup throws and the completion check cannot run.
-		targetBusStop = GameObject.Find("ParkingPlace").GetComponent<ParkingPlace>();
+		targetParkingPlace = GameObject.Find("ParkingPlace").GetComponent<ParkingPlace>();
     }
 
 	public override void ProcessLevelRules() {
@@ -62,7 +62,7 @@ public class Level15 : LevelBase {
 	public override void ProcessLevelComplete() {
 		// Both conditions are required, so driving through the parking place without stopping does
 		// not count.
-		if (targetBusStop.isBusInside && GUIController.GetCurHero().isStop()) {
+		if (targetParkingPlace.isBusInside && GUIController.GetCurHero().isStop()) {
 			LevelController.getInstance().LevelComplete();
 		}
 

@@ -51,19 +51,19 @@ public class LevelBase{
         // This equals remaining / max: with 240 s max and 100 s left it is about 0.42, which gives
         // 2 points.
         float percentOfTimeIsLeft = 1f - ((levelMaxTime - GetRemainingTime()) / levelMaxTime);
-        int temp = 0;
+        int stars = 0;
         // Bands: at least 0.5 gives 3, at least 0.4 gives 2, at least 0.3 gives 1, and anything
         // lower, including overtime, gives 0.
         if (percentOfTimeIsLeft >= 0.5f)
-            temp = 3;
+            stars = 3;
         if ((percentOfTimeIsLeft >= 0.4f) && (percentOfTimeIsLeft < 0.5f))
-            temp = 2;
+            stars = 2;
         if ((percentOfTimeIsLeft >= 0.3f) && (percentOfTimeIsLeft < 0.4f))
-            temp = 1;
+            stars = 1;
         if (percentOfTimeIsLeft < 0.3f)
-            temp = 0;
+            stars = 0;
 
-        return temp;
+        return stars;
     }
 
     public virtual string GetRemainingTimeString()

@@ -22,14 +22,14 @@ public class LevelCompleteBonuses : MonoBehaviour {
 		Debug.Log("ProcessBackCoins");
 	}
 	
-	int getPoints=0;
+	int earnedPoints=0;
 	/// <summary>
 	/// Called from animation events with increasing indices; once the index passes the earned
 	/// points the animation stops, so 3 points give coins for indices up to 3.
 	/// </summary>
 	void ProcessCoin(int coinIndex)
 	{
-		if (getPoints<coinIndex)
+		if (earnedPoints<coinIndex)
 		{
 			animation.Stop("LC_BonusAnim");
 			return;
@@ -39,7 +39,7 @@ public class LevelCompleteBonuses : MonoBehaviour {
 	
 	public void ShowBonuses()
 	{
-		getPoints=LevelController.curLevel.GetLevelCompletePoints();
+		earnedPoints=LevelController.curLevel.GetLevelCompletePoints();
 		timeBonuses.text=LevelController.curLevel.GetRemainingTimeString();
 
 		animation.Play("LC_BonusAnim");

@@ -36,14 +36,14 @@ public class Level_test_5 : LevelBase
 
     public override void ProcessLevelRules()
     {
-        float rt = GetRemainingTime();
-        string ts = "00:00";
-        if (rt > 0)
+        float remainingTime = GetRemainingTime();
+        string timeStr = "00:00";
+        if (remainingTime > 0)
         {
-            TimeSpan t = TimeSpan.FromSeconds(rt);
-            ts = string.Format("{0:00}:{1:00}", t.Minutes, t.Seconds);
+            TimeSpan t = TimeSpan.FromSeconds(remainingTime);
+            timeStr = string.Format("{0:00}:{1:00}", t.Minutes, t.Seconds);
         }
-        GUIController.getInstance().SetTimerIndicator(ts);
+        GUIController.getInstance().SetTimerIndicator(timeStr);
         base.ProcessLevelRules();
     }
 

@@ -20,8 +20,8 @@ public class RotationController : MonoBehaviour {
 	void Start () {
 		curHero = MainGameController.GetPlayerHero(0);
 
-		string STIString = StoreSectionController.STORE_ITEMSToString(StoreSectionController.STORE_ITEMS.SI_rotation_soft);
-		if ((Settings.GetInstance().GetShopItem(STIString) != 0) && Settings.GetInstance().isItemSelected(0, STIString))
+		string itemName = StoreSectionController.STORE_ITEMSToString(StoreSectionController.STORE_ITEMS.SI_rotation_soft);
+		if ((Settings.GetInstance().GetShopItem(itemName) != 0) && Settings.GetInstance().isItemSelected(0, itemName))
 		{
 			exSprite curSprite = GetComponent<exSprite>();
 			curSprite.SetSprite(curSprite.atlas, curSprite.atlas.GetIndexByName("rotation soft"), false);

@@ -19,7 +19,7 @@ public class SubscriptionController : MonoBehaviour
 
     public exSpriteFont curErrorMessage = null;
 
-    private string name = string.Empty;
+    private string userName = string.Empty;
     private string email = string.Empty;
     /// <summary>
     /// Keeps the IMGUI fields hidden while the show or hide animation plays and while a request is
@@ -80,7 +80,7 @@ public class SubscriptionController : MonoBehaviour
                 curThankYouContainer.SetActiveRecursively(false);
                 // The result arrives later through OnSubscribe, which has to be reachable by
                 // message from the web-service coroutine.
-                StartCoroutine(ZenlaRiaWebService.Subscribe(name, email));
+                StartCoroutine(ZenlaRiaWebService.Subscribe(userName, email));
                 break;
         }
     }
@@ -108,7 +108,7 @@ public class SubscriptionController : MonoBehaviour
             GUILayout.BeginArea(new Rect(
                 Screen.width / 2 - inputOffsetNameX, Screen.height / 2 - inputOffsetNameY, inputWidth, 50
                 ));
-            name = GUILayout.TextField(name, curStyle, GUILayout.Width(inputWidth));
+            userName = GUILayout.TextField(userName, curStyle, GUILayout.Width(inputWidth));
             GUILayout.EndArea();
 
             GUILayout.BeginArea(new Rect(
@@ -130,7 +130,7 @@ public class SubscriptionController : MonoBehaviour
         curProcessingContainer.SetActiveRecursively(false);
         curThankYouContainer.SetActiveRecursively(false);
 
-        name = ExternalFunctions.GetUserName();
+        userName = ExternalFunctions.GetUserName();
         email = ExternalFunctions.GetEmail();
 
         curAnimation.animation.Play("LS_Description_Show");
